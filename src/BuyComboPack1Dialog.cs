@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class BuyComboPack1Dialog : BaseDialog
+{
+  //==========
+  // Self-declare variable
+  //==========
+  private int mIndex = 8;
+  //==========
+  // Self-declare method
+  //==========
+
+  public void OnOK()
+  {
+    SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);
+    DialogManager.Hide();
+  }
+
+  public void OnBuyIAPPack()
+  {
+    SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);
+    DialogManager.Hide();
+    ShopManager.I.BuyAGamePack(mIndex);
+  }
+}

@@ -1,0 +1,46 @@
+using System;
+
+/// <summary>
+/// Dialog params.
+/// </summary>
+public class DialogParams
+{
+}
+
+public class MessageDialogParams : DialogParams
+{
+    public string msg;
+} 
+
+public class MessageWithOptionDialogParams : DialogParams
+{
+    public string msg;
+    public Action OnOptionButton;
+    public Action OnBackButton;
+    public string option;
+    public string defaultOption;
+}
+
+public class BuyZeniDialogParams : DialogParams
+{
+    public int zeni;
+}
+
+public class BuyDiamondDialogParams : DialogParams
+{
+    public int diamond;
+}
+
+public class BuyStarterPackDialogParams : DialogParams
+{
+    public int zeni;
+    public int diamond;
+    public string fighter;
+}
+
+public class YesNoDialogParams : DialogParams
+{
+    public string msg;
+    public Action OnYesOption;
+    public Action OnNoOption;
+}

@@ -1,0 +1,55 @@
+using System.Collections;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PrepareFightView : View
+{
+	public Image p1Image;
+	public Image p2Image;
+
+	public override void Setup(ViewParams viewParams)
+	{
+		base.Setup(viewParams);
+		var p1 = ConfigDataManager.configFighter.records[SingletonMono<GameManager>.I.player];
+		p1Image.sprite = Resources.Load<Sprite>(string.Format("UI/Intro/{0}", p1.image));
+		var p2 = ConfigDataManager.configFighter.records[SingletonMono<GameManager>.I.npc];
+		p2Image.sprite = Resources.Load<Sprite>(string.Format("UI/Intro/{0}", p2.image));
+		p1Image.GetComponent<RectTransform>().anchoredPosition = new Vector3(-250f, 0);
+		p2Image.GetComponent<RectTransform>().anchoredPosition = new Vector3(250f, 0);
+	}
+
+	public override void WalkedIn()
+	{
+		base.WalkedIn();
+		SingletonMono<AudioManager>.I.PlayMusic(MusicIndex.PREPARE);
+		StartCoroutine(Effect()); 
+	}
+
+	public override bool PreWalkIn()
+	{
+		SingletonMono<UI2DManager>.I.ShowUI(UI2DManager.UI2D.ARCADE);
+		return base.PreWalkIn();
+	}
+
+	public override void WalkedOut()
+	{
+		SingletonMono<AudioManager>.I.StopMusic();
+	}
+
+	IEnumerator Effect()
+	{
+		p1Image.GetComponent<RectTransform>().DOAnchorPosX(250f, 1f, false).SetEase(Ease.OutSine);
+		yield return new WaitForSeconds(0.5f);
+		p2Image.GetComponent<RectTransform>().DOAnchorPosX(-250f, 1f, false).SetEase(Ease.OutSine);
+		yield return new WaitForSeconds(3f);
+		EnterBattle();
+	}
+
+	private void EnterBattle()
+	{
+		SingletonMono<GlobalGUI>.I.loadBattle.EnterBattle(() => {
+			ViewManager.SwitchView(ViewIndex.EmptyView);
+		});
+	}
+}
