@@ -25,7 +25,6 @@ public class BuyStarterPackDialog : BaseDialog
 
   public BuyStarterPackDialog()
   {
-    DialogManager.Hide();
   }
   public override void Setup(DialogParams dialogParams)
   {
@@ -34,7 +33,6 @@ public class BuyStarterPackDialog : BaseDialog
   public override void WalkIn()
   {
     base.WalkIn();
-    DialogManager.Hide();
     if ((DateTimeHelper.GetTimeNow() - DataManager.I.saveData.starterPackTime).TotalSeconds >= 172800)
     {
       DialogManager.Hide();
@@ -49,7 +47,6 @@ public class BuyStarterPackDialog : BaseDialog
 
   private IEnumerator CRLimitCountdown()
   {
-    DialogManager.Hide();
     double remainTime = 0;
     do
     {
@@ -80,5 +77,6 @@ public class BuyStarterPackDialog : BaseDialog
 
     SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);
     DialogManager.Hide();
+    ShopManager.I.BuyAGamePack(mIndex);
   }
 }

@@ -10,7 +10,7 @@ public class CharacterItem : MonoBehaviour
 	public Image IMG_BG;
 	public Image IMG_AVATAR;
 	
-	public void ShowData(string image, bool isUnlocked)
+	public void ShowData(string image, bool isUnlocked = true)
 	{
 		IMG_AVATAR.sprite = Resources.Load<Sprite>(string.Format("UI/InGameAvatar/{0}", image));
 		IMG_AVATAR.gameObject.SetActive(true);

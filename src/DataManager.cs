@@ -139,7 +139,7 @@ public class DataManager : SingletonMono<DataManager>
         {
             saveData.diamond -= price;
         }
-        else
+        else if (type == CurrencyType.ZENIE)
         {
             saveData.zeni -= price;
         }

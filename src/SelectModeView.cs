@@ -66,8 +66,8 @@ public class SelectModeView : View {
     public void OnDifficultChange() {
         SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CHOOSE);
         if (currentDifficult == GameDifficult.EASY) {
-            currentDifficult = GameDifficult.MEDIUM;
-        } else if (currentDifficult == GameDifficult.MEDIUM) {
+            currentDifficult = GameDifficult.NORMAL;
+        } else if (currentDifficult == GameDifficult.NORMAL) {
             currentDifficult = GameDifficult.HARD;
         } else {
             currentDifficult = GameDifficult.EASY;

@@ -8,18 +8,26 @@ public class TrackingManager : SingletonMono<TrackingManager>
 
     void Start()
     {
+        IAnalytic facebook = new FacebookAnalytics();
+        facebook.Init();
+        Analytics.Add(facebook);
     }
 
     public void TrackEvent(string eventName)
     {
+        foreach (IAnalytic analytic in Analytics)
+            analytic.TrackEvent(eventName);
     }
 
     public void TrackEvent(string eventName, Dictionary<string, object> parameters)
     {
+        foreach (IAnalytic analytic in Analytics)
+            analytic.TrackEvent(eventName, parameters);
     }
 
     public void TrackEvent(string eventName, string Key, string value)
     {
+        TrackEvent(eventName, new Dictionary<string, object> { { Key, value } });
     }
 
     void OnApplicationQuit()
@@ -28,5 +36,7 @@ public class TrackingManager : SingletonMono<TrackingManager>
 
     void OnApplicationPause(bool pauseStatus)
     {
+        foreach (IAnalytic analytic in Analytics)
+            analytic.ApplicationOnPause(pauseStatus);
     }
 }

@@ -1,0 +1,21 @@
+/*
+ * A MonoBehaviour that looks its transform up once and keeps it as transform_.
+ */
+using UnityEngine;
+
+public class CachedMonoBehaviour : MonoBehaviour
+{
+    private Transform cachedTransform;
+
+    public Transform transform_
+    {
+        get
+        {
+            if (cachedTransform == null)
+            {
+                cachedTransform = transform;
+            }
+            return cachedTransform;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * The menu sounds AudioManager plays.
+ */
+public enum MenuSoundIndex
+{
+    CLICK,
+    BACK,
+    CHOOSE
+}

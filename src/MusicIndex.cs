@@ -1,0 +1,10 @@
+/*
+ * The music tracks AudioManager plays.
+ */
+public enum MusicIndex
+{
+    MAIN,
+    ARCADE,
+    PREPARE,
+    VERUS
+}

@@ -1,0 +1,18 @@
+/*
+ * An analytics service that TrackingManager hands each event to.
+ */
+using System.Collections.Generic;
+
+namespace RalraLia.Analytics
+{
+    public interface IAnalytic
+    {
+        void Init();
+
+        void TrackEvent(string eventName);
+
+        void TrackEvent(string eventName, Dictionary<string, object> parameters);
+
+        void ApplicationOnPause(bool Paused);
+    }
+}

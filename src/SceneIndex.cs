@@ -1,0 +1,8 @@
+/*
+ * Build indexes of the scenes: the boot scene is 0.
+ */
+public static class SceneIndex
+{
+    public const int MainScene = 1;
+    public const int Battle = 2;
+}
