@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Reflection;
+using OnePF;
 using StandIn;
 using Xunit;
 
@@ -62,6 +64,23 @@ namespace Game.Tests
         {
             Player.Frames(seconds);
             return Player.Screen();
+        }
+
+        // Runs body and counts how often the store refused a purchase meanwhile.
+        protected static int StoreRefusals(Action body)
+        {
+            int refusals = 0;
+            Action<int, string> refused = (code, error) => refusals++;
+            OpenIABEventManager.purchaseFailedEvent += refused;
+            try
+            {
+                body();
+            }
+            finally
+            {
+                OpenIABEventManager.purchaseFailedEvent -= refused;
+            }
+            return refusals;
         }
 
         // Goes back to the menu, which sets itself up again.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using OnePF;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -123,31 +122,24 @@ namespace Game.Tests
         [Fact]
         public void TheStarterPackOfferStaysOpenAndTheStoreAnswersUnpaid()
         {
-            int refusals = 0;
-            Action<int, string> refused = (code, error) => refusals++;
-            OpenIABEventManager.purchaseFailedEvent += refused;
-            try
-            {
-                Boot();
-                Assert.DoesNotContain("BuyStarterPackDialog", Wait(2));
-                RevisitMenu();
-                string screen = Wait(3);
-                Assert.Contains("BuyStarterPackDialog = STARTER PACK", screen);
-                Assert.Contains("BuyStarterPackDialog/LBL_LIMIT = Limit times: 47:5", screen);
+            Boot();
+            Assert.DoesNotContain("BuyStarterPackDialog", Wait(2));
+            RevisitMenu();
+            string screen = Wait(3);
+            Assert.Contains("BuyStarterPackDialog = STARTER PACK", screen);
+            Assert.Contains("BuyStarterPackDialog/LBL_LIMIT = Limit times: 47:5", screen);
 
+            int refusals = StoreRefusals(() =>
+            {
                 Assert.DoesNotContain("BuyStarterPackDialog", Tap("OnBuyIAPPack"));
                 Tap("OnStarterPack");
                 Tap("OnBuyIAPPack");
-                Assert.Equal(2, refusals);
-                Assert.Empty(Data.saveData.iapPurchased);
-                Assert.Equal(40, Data.diamond);
-                Tap("OnStarterPack");
-                Assert.DoesNotContain("BuyStarterPackDialog", Tap("OnOK"));
-            }
-            finally
-            {
-                OpenIABEventManager.purchaseFailedEvent -= refused;
-            }
+            });
+            Assert.Equal(2, refusals);
+            Assert.Empty(Data.saveData.iapPurchased);
+            Assert.Equal(40, Data.diamond);
+            Tap("OnStarterPack");
+            Assert.DoesNotContain("BuyStarterPackDialog", Tap("OnOK"));
         }
 
         [Fact]
