@@ -10,14 +10,11 @@ namespace DG.Tweening
 {
     public enum LogBehaviour
     {
-        Default,
-        Verbose,
         ErrorsOnly
     }
 
     public enum Ease
     {
-        Linear,
         OutSine,
         OutQuad,
         OutCubic,

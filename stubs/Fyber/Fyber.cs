@@ -13,13 +13,11 @@ namespace FyberPlugin
 
     public enum AdStatus
     {
-        Ok,
-        Error
+        Ok
     }
 
     public class RequestError
     {
-        public string Description { get; internal set; }
     }
 
     public class AdResult

@@ -7,8 +7,6 @@ namespace OnePF
 {
     public class Purchase
     {
-        public string Sku { get; internal set; }
-
         public string DeveloperPayload { get; internal set; }
     }
 

@@ -69,11 +69,6 @@ namespace UnityEngine
         {
             return max <= min ? min : random.Next(min, max);
         }
-
-        public static float Range(float min, float max)
-        {
-            return min + (float)random.NextDouble() * (max - min);
-        }
     }
 
     public static class Mathf
@@ -104,11 +99,6 @@ namespace UnityEngine
         {
             return new Vector2(v.x, v.y);
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0}, {1})", x, y);
-        }
     }
 
     public struct Vector3
@@ -125,11 +115,6 @@ namespace UnityEngine
             this.x = x;
             this.y = y;
             this.z = z;
-        }
-
-        public override string ToString()
-        {
-            return string.Format("({0}, {1}, {2})", x, y, z);
         }
     }
 

@@ -37,7 +37,7 @@ namespace UnityEngine
 
         public override bool Equals(object other)
         {
-            return other is Object o ? this == o : other == null && IsNull(this);
+            return ReferenceEquals(this, other) || (other == null && IsNull(this));
         }
 
         public override int GetHashCode()
