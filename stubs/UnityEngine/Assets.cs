@@ -23,7 +23,7 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length = 1.5f;
+        internal readonly float length = 1.5f;
     }
 
     public class AudioSource : Component
