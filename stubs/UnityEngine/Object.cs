@@ -49,7 +49,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            GameObject copy = Prefabs.Build(source.name, source.source, null);
+            GameObject copy = Prefabs.Build(source.name, source.source);
             World.Place(copy);
             if (copy is T) return copy as T;
             return copy.GetComponent(original.GetType()) as T;

@@ -60,7 +60,7 @@ namespace UnityEngine
         internal static Object Load(string name, JObject json)
         {
             Type type = FindType((string)json["script"]);
-            if (!typeof(ScriptableObject).IsAssignableFrom(type)) return Build(name, json, null);
+            if (!typeof(ScriptableObject).IsAssignableFrom(type)) return Build(name, json);
             ScriptableObject asset = (ScriptableObject)Activator.CreateInstance(type);
             asset.name = name;
             Fill(asset, json, null, false);
@@ -92,9 +92,9 @@ namespace UnityEngine
         }
 
         // A prefab template: outside the scene until Instantiate copies it in.
-        internal static GameObject Build(string name, JObject json, Transform parent)
+        internal static GameObject Build(string name, JObject json)
         {
-            return Build(name, json, FindType((string)json["script"]), parent).gameObject;
+            return Build(name, json, FindType((string)json["script"]), null).gameObject;
         }
 
         // A GameObject named name holding a component of type (none for GameObject), its fields
@@ -106,8 +106,7 @@ namespace UnityEngine
             if (parent == null) go.source = json;
             else go.transform.SetParent(parent);
             go.active = (bool?)json["active"] ?? true;
-            Component component = type == typeof(GameObject) ? go.transform
-                : typeof(Transform).IsAssignableFrom(type) ? go.transform
+            Component component = type == typeof(GameObject) || typeof(Transform).IsAssignableFrom(type) ? go.transform
                 : go.Add((Component)Activator.CreateInstance(type));
             foreach (JToken extra in json["components"] ?? new JArray())
             {
