@@ -121,6 +121,7 @@ public class AdsFyber : Singleton<AdsFyber>
         switch (result.Status)
         { 
             case AdStatus.Ok:
+            case AdStatus.Error:
                 if (result.AdFormat != AdFormat.REWARDED_VIDEO)
                     break;
                 if(result.Message == "CLOSE_FINISHED")

@@ -45,7 +45,7 @@ public class CasinoView : View
     public Text BuyText;
     public Text AdsText;
 
-    private int mHeroReward = -1;
+    private static int mHeroReward = -1;
 
     private bool mIsSpinning;
     private static CasinoRewardConfig[] sConfigReward;

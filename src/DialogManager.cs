@@ -156,6 +156,10 @@ public class DialogManager : SingletonMono<DialogManager>
       currentDialog = dialogStack[dialogStack.Count - 1];
       StartCoroutine("ExecuteWalkIn");
     }
+    else
+    {
+      currentDialog = null;
+    }
 
     if(callback != null)
     {

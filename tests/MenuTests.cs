@@ -62,6 +62,11 @@ namespace Game.Tests
             else if (won.Groups[2].Value == "Diamond") Assert.Equal(40 + int.Parse(won.Groups[1].Value), Data.diamond);
             else Assert.True(Data.IsUnlockCharacter(won.Groups[3].Value));
             Assert.Matches(@"CasinoView/FreeText = 0[56]:\d\d:\d\d", screen);
+
+            // A casino made again in the same process meets the reward table the first one built.
+            Player.Reset();
+            Boot();
+            Assert.Contains("CasinoView/FreeText = FREE", Tap("OnCasino"));
         }
 
         [Fact]

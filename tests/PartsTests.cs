@@ -125,10 +125,19 @@ namespace Game.Tests
                 Wait(11);
                 Assert.True(ads.ShowInterstitial());
                 Assert.False(ads.ShowInterstitial());
+
+                // A video that ends in an error reports UserCancel, and the next can be requested.
+                Application.internetReachability = NetworkReachability.NotReachable;
+                Assert.True(ads.PlayRewardVideo(results.Add));
+                Assert.Equal(AdsManager.AdsVideoEndError.UserCancel, results[2]);
+                Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+                ads.RequestVideo();
+                Assert.True(ads.IsVideoAvaiable());
             }
             finally
             {
                 ads.OnDisable();
+                Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             }
         }
 

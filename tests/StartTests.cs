@@ -19,6 +19,7 @@ namespace Game.Tests
             StandIn.Player.Key("Escape");
             Assert.Contains("ExitGameDialog = Do you want to quit the game?", Wait(1));
             Assert.DoesNotContain("ExitGameDialog", Tap("OnNo"));
+            Assert.Null(DialogManager.CurrentDialog());
             StandIn.Player.Key("Escape");
             Wait(1);
             Tap("OnYes");

@@ -1,6 +1,6 @@
 // Stand-in for the Fyber ads SDK (FyberPlugin), which always fills: a request raises AdAvailable
 // with an ad of its format; Ad.Start raises AdStarted, then AdFinished with status Ok and
-// "CLOSE_FINISHED".
+// "CLOSE_FINISHED", or with status Error when there is no network to play it over.
 using System;
 
 namespace FyberPlugin
@@ -13,7 +13,8 @@ namespace FyberPlugin
 
     public enum AdStatus
     {
-        Ok
+        Ok,
+        Error
     }
 
     public class RequestError
@@ -36,7 +37,8 @@ namespace FyberPlugin
         public void Start()
         {
             FyberCallback.Started(this);
-            FyberCallback.Finished(new AdResult { Status = AdStatus.Ok, AdFormat = AdFormat, Message = "CLOSE_FINISHED" });
+            bool offline = UnityEngine.Application.internetReachability == UnityEngine.NetworkReachability.NotReachable;
+            FyberCallback.Finished(new AdResult { Status = offline ? AdStatus.Error : AdStatus.Ok, AdFormat = AdFormat, Message = offline ? "NO_NETWORK" : "CLOSE_FINISHED" });
         }
     }
 
