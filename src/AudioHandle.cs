@@ -87,7 +87,8 @@ public class AudioHandle : MonoBehaviour
         int length = sounds.Length;
 		for (int i = 0; i < length; i++)
 		{
-			sounds[i].Pause();
+			if(sounds[i].soundData.soundIndex == _index)
+				sounds[i].Pause();
 		}
 	}
 	public void ResumeSound(SoundIndex _index)
@@ -96,7 +97,8 @@ public class AudioHandle : MonoBehaviour
         int length = sounds.Length;
 		for (int i = 0; i < length; i++)
 		{
-            sounds[i].Resume();
+			if(sounds[i].soundData.soundIndex == _index)
+				sounds[i].Resume();
 		}
 	}
     #endregion

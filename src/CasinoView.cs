@@ -155,11 +155,11 @@ public class CasinoView : View
         double delta = 0;
         while (true)
         {
+            delta = DateTimeHelper.SECOND_OF_6_HOUR - (DateTimeHelper.GetTimeNow() - SingletonMono<DataManager>.I.saveData.lastFreeCasino).TotalSeconds;
             if(delta < 0)
             {
                 break;
             }
-            delta = DateTimeHelper.SECOND_OF_6_HOUR - (DateTimeHelper.GetTimeNow() - SingletonMono<DataManager>.I.saveData.lastFreeCasino).TotalSeconds;
             FreeText.text = TimeToString((int)delta);
             yield return new WaitForSeconds(1f);
         }

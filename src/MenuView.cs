@@ -243,6 +243,7 @@ public class MenuView : View
 		}
 		else
 		{
+			StopCoroutine("DailyLoginCountdown");
 			StartCoroutine("DailyLoginCountdown");
 		}
 	}
@@ -286,9 +287,9 @@ public class MenuView : View
 		var countdown = (double)0;
 		while (true)
 		{
+			countdown = (60 * 60 * 6) - (DateTimeHelper.GetTimeNow() - SingletonMono<DataManager>.I.saveData.lastFreeCasino).TotalSeconds;
 			if (countdown >= 0)
 			{
-				countdown = (60 * 60 * 6) - (DateTimeHelper.GetTimeNow() - SingletonMono<DataManager>.I.saveData.lastFreeCasino).TotalSeconds;
 				LBL_CASINO_TIME.text = TimeToString((int)(countdown));
 				yield return new WaitForSeconds(1f);
 			}

@@ -81,7 +81,9 @@ namespace Game.Tests
             Assert.DoesNotContain("kick2", screen);
             audio.PlaySound((SoundIndex)0);
             audio.PauseSound((SoundIndex)0);
-            Assert.DoesNotContain("[playing]", Player.Screen());
+            screen = Player.Screen();
+            Assert.DoesNotContain("punch", screen);
+            Assert.Contains("kick", screen);
             audio.ResumeSound((SoundIndex)0);
             Assert.Contains("punch", Player.Screen());
             audio.StopSound((SoundIndex)0);
