@@ -15,7 +15,7 @@ public class AudioHandle : MonoBehaviour
     #region HANDLE SOUND
     public void InitAudio(SoundData[] _soundList)
     {
-        isMute = !(DataManager.I as DataManager).isSoundOn;
+        isMute = !DataManager.I.isSoundOn;
         // When muted, sounds is never allocated, which is why every other method returns on isMute
         // before touching the array.
         if (isMute) return;

@@ -33,7 +33,7 @@ public class AudioManager : SingletonMono<AudioManager>
     #region HANDLE SOUND
     public void PlaySound(MenuSoundIndex _index)
     {
-        if (!(DataManager.I as DataManager).isSoundOn) return;
+        if (!DataManager.I.isSoundOn) return;
         int length = sounds.Length;
         for (int i = 0; i < length; i++)
         {
@@ -47,7 +47,7 @@ public class AudioManager : SingletonMono<AudioManager>
     public void PlayMusic(MusicIndex _index)
 	{
         // When music is off nothing plays, and currentMusic keeps its previous value.
-        if (!(DataManager.I as DataManager).isMusicOn) return;
+        if (!DataManager.I.isMusicOn) return;
         int length = musics.Length;
         for (int i = 0; i < length; i++)
         {

@@ -14,7 +14,7 @@ public class BaseDialog : CachedMonoBehaviour
     void Awake()
     {
         GameObject GO = transform_.Find("Content").gameObject;
-        contentRect   = (GO.GetComponent<RectTransform>() as RectTransform);
+        contentRect   = GO.GetComponent<RectTransform>();
     }
 
     #endregion ========== LIFE CYCLE  ==========

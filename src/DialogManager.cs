@@ -76,7 +76,7 @@ public class DialogManager : SingletonMono<DialogManager>
 
   private void _Show(DialogIndex dialogID, DialogParams @params)
   {
-    BaseDialog dialog = (dialogPool.Spawn(dialogDictionary[dialogID]).GetComponent<BaseDialog>() as BaseDialog);
+    BaseDialog dialog = dialogPool.Spawn(dialogDictionary[dialogID]).GetComponent<BaseDialog>();
 
     // The prefab of View not exist
     if (dialog == null)

@@ -175,10 +175,7 @@ public class GameManager : SingletonMono<GameManager>
 
     public int GetZenieReward()
     {
-        var gameMode0 = (int)gameMode;
-        var gameDifficult0 = (int)gameDifficult;
-
-        int configModeID = gameDifficult0 * 4 + gameMode0;
+        int configModeID = (int)gameDifficult * 4 + (int)gameMode;
         ConfigGameModeRecord configMode = ConfigDataManager.configGameMode.GetRecord(configModeID);
 
         if (gameMode != GameMode.SURVIVAL)

@@ -284,7 +284,7 @@ public class MenuView : View
 	IEnumerator CasinoCountdown()
 	{
 		OBJ_CASINO_NOTE.SetActive(false);
-		var countdown = (double)0;
+		double countdown = 0;
 		while (true)
 		{
 			countdown = (60 * 60 * 6) - (DateTimeHelper.GetTimeNow() - SingletonMono<DataManager>.I.saveData.lastFreeCasino).TotalSeconds;

@@ -51,7 +51,7 @@ public class RewardView :View {
             BTN_REBORN_DIAMOND.SetActive(false);
             BTN_CLAIM.SetActive(true);
         } else {
-            bonus = (int)SingletonMono<GameManager>.I.totalBonus;
+            bonus = SingletonMono<GameManager>.I.totalBonus;
             reward = SingletonMono<GameManager>.I.GetZenieReward();
             if (SingletonMono<DataManager>.I.saveData.buffgold) {
                 bonus *= 2;

@@ -102,7 +102,7 @@ public class ShopView : View {
         for (int i = 0; i < itemCount; i++) {
             if (fighterDataList[i].unlock_price != 0) {
                 int fighterIndex = i;
-                GameObject obj = Instantiate(shopItem) as GameObject;
+                GameObject obj = Instantiate(shopItem);
                 obj.transform.SetParent(itemListRoot);
                 obj.transform.localScale = Vector3.one;
                 ShopItem fighterItem = obj.GetComponent<ShopItem>();
