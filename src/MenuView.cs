@@ -270,7 +270,7 @@ public class MenuView : View
 	private void CheckCasino()
 	{
 		var timeGap = (DateTimeHelper.GetTimeNow() - SingletonMono<DataManager>.I.saveData.lastFreeCasino).TotalSeconds;
-		if (timeGap >= 60*60*6)
+		if (timeGap >= DateTimeHelper.SECOND_OF_6_HOUR)
 		{
 			OBJ_CASINO_NOTE.SetActive(true);
 			LBL_CASINO_TIME.text = "FREE SPIN";
@@ -287,7 +287,7 @@ public class MenuView : View
 		double countdown = 0;
 		while (true)
 		{
-			countdown = (60 * 60 * 6) - (DateTimeHelper.GetTimeNow() - SingletonMono<DataManager>.I.saveData.lastFreeCasino).TotalSeconds;
+			countdown = DateTimeHelper.SECOND_OF_6_HOUR - (DateTimeHelper.GetTimeNow() - SingletonMono<DataManager>.I.saveData.lastFreeCasino).TotalSeconds;
 			if (countdown >= 0)
 			{
 				LBL_CASINO_TIME.text = TimeToString((int)(countdown));
