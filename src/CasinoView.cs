@@ -246,8 +246,8 @@ public class CasinoView : View
 
         var angle = -rewardId * 45f;
         var randomDegree = Random.Range(-10, 10);
-        int oldTickCount = Random.Range(12, 18);
-        var angleZ = -(angle + randomDegree + 360f * oldTickCount);
+        int fullTurns = Random.Range(12, 18);
+        var angleZ = -(angle + randomDegree + 360f * fullTurns);
         float time = 5.5f;
         var oldRotation = RotateObject.transform.rotation;
         var easeTypes = new Ease[]
@@ -326,7 +326,7 @@ public class CasinoView : View
     public void OnBack()
     {
         SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.BACK);
-        SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() =>
+        SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() =>
             {
                 ViewManager.BackEmptyWithView(ViewIndex.MenuView);
             });

@@ -10,7 +10,7 @@ public class CreditView : View
     public void OnClose()
     {
         SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.BACK);
-        SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() =>
+        SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() =>
             {
                 ViewManager.SwitchPrevious();
             });

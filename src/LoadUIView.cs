@@ -8,7 +8,7 @@ public class LoadUIView : MonoBehaviour
 {
     public CanvasGroup canv;
 
-    public void StartoadView(Action _callback = null)
+    public void StartLoadView(Action _callback = null)
     {
         gameObject.SetActive(true);
 

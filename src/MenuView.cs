@@ -160,7 +160,7 @@ public class MenuView : View
 	public void OnStartGame()
 	{
 		SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);
-		SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+		SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
 			ViewManager.SwitchView(ViewIndex.SelectModeView);
 		});
 	}
@@ -168,7 +168,7 @@ public class MenuView : View
 	public void OnShop()
 	{
 		SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);
-		SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+		SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
 			ViewManager.SwitchView(ViewIndex.ShopView);
 		});
 	}
@@ -176,7 +176,7 @@ public class MenuView : View
 	public void OnHowToPlay()
 	{
 		SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);
-		SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+		SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
 			ViewManager.SwitchView(ViewIndex.TutorialView);
 		});
 	}
@@ -184,7 +184,7 @@ public class MenuView : View
 	public void OnSetting()
 	{
 		SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);
-		SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+		SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
 			ViewManager.SwitchView(ViewIndex.SettingView);
 		});
 	}
@@ -192,7 +192,7 @@ public class MenuView : View
 	public void OnCasino()
 	{
 		SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);
-		SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+		SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
 			ViewManager.SwitchView(ViewIndex.CasinoView);
 		});
 	}
@@ -331,8 +331,8 @@ public class MenuView : View
 	private int TimeEndOfDay()
 	{
 		var now = DateTimeHelper.GetTimeNow();
-		var startOfTomorrow = new System.DateTime(now.Year, now.Month, now.Day, 23, 59, 59, 999);
-		return (int)(startOfTomorrow - now).TotalSeconds;
+		var endOfDay = new System.DateTime(now.Year, now.Month, now.Day, 23, 59, 59, 999);
+		return (int)(endOfDay - now).TotalSeconds;
 	}
 
 	private string TimeToString(int time)

@@ -83,11 +83,11 @@ public class SelectModeView : View {
         SingletonMono<GameManager>.I.gameMode = currentGameMode;
         SingletonMono<GameManager>.I.gameDifficult = currentDifficult;
         if (currentGameMode == GameMode.ARCADE || currentGameMode == GameMode.SURVIVAL) {
-            SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+            SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
                 ViewManager.SwitchView(ViewIndex.ArcadeView);
             });
         } else {
-            SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+            SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
                 ViewManager.SwitchView(ViewIndex.VersusView);
             });
         }
@@ -95,7 +95,7 @@ public class SelectModeView : View {
 
     public void OnBack() {
         SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.BACK);
-        SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+        SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
             ViewManager.BackEmptyWithView(ViewIndex.MenuView);
         });
     }

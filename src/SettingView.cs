@@ -44,14 +44,14 @@ public class SettingView : View {
 
     public void OnCredit() {
         SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CLICK);
-        SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+        SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
             ViewManager.SwitchView(ViewIndex.CreditView);
         });
     }
 
 	public void OnClose() {
         SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.BACK);
-        SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+        SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
             ViewManager.BackEmptyWithView(ViewIndex.MenuView);
         });
     }

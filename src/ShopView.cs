@@ -117,7 +117,7 @@ public class ShopView : View {
                         fighterItem.BTN_UNLOCK.gameObject.SetActive(true);
                         fighterItem.OBJ_UNLOCKED.SetActive(false);
                         fighterItem.OBJ_GOTOSTORE.SetActive(false);
-                        UnlocFighter(fighterIndex);
+                        UnlockFighter(fighterIndex);
                     } else {
                         fighterItem.BTN_UNLOCK.gameObject.SetActive(true);
                         fighterItem.OBJ_UNLOCKED.SetActive(false);
@@ -127,7 +127,7 @@ public class ShopView : View {
                             SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.CHOOSE);
                             DialogManager.Show(DialogIndex.YesNoDialog, new YesNoDialogParams() {
                                 OnYesOption = () => {
-                                    UnlocFighter(fighterIndex);
+                                    UnlockFighter(fighterIndex);
                                 },
                                 msg = string.Format("Are you sure you want to buy {0}?", fighterDataList[fighterIndex].name)
                             });
@@ -142,7 +142,7 @@ public class ShopView : View {
         }
     }
 
-    void UnlocFighter(int fighterIndex) {
+    void UnlockFighter(int fighterIndex) {
         ConfigFighterRecord fighterToUnlocked = ConfigDataManager.configFighter.records[fighterIndex];
         if ((fighterToUnlocked.price_type == CurrencyType.ZENIE && SingletonMono<DataManager>.I.zeni >= fighterToUnlocked.unlock_price) ||
             (fighterToUnlocked.price_type == CurrencyType.DIAMOND && SingletonMono<DataManager>.I.diamond >= fighterToUnlocked.unlock_price) ||
@@ -174,7 +174,7 @@ public class ShopView : View {
 
     public void OnBack() {
         SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.BACK);
-        SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+        SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
             ViewManager.BackEmptyWithView(ViewIndex.MenuView);
         });
     }

@@ -49,7 +49,7 @@ public class TutorialView : View {
 
     public void OnBack() {
         SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.BACK);
-        SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+        SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
             ViewManager.BackEmptyWithView(ViewIndex.MenuView);
         });
     }

@@ -71,7 +71,7 @@ public class VersusView : View {
                         DialogManager.Show(DialogIndex.MessageWithOptionDialog, new MessageWithOptionDialogParams() {
                             option = "Shop",
                             OnOptionButton = () => {
-                                SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+                                SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
                                     ViewManager.SwitchView(ViewIndex.ShopView);
                                 });
                             },
@@ -127,7 +127,7 @@ public class VersusView : View {
     public void OnBack() {
         SingletonMono<AudioManager>.I.PlaySound(MenuSoundIndex.BACK);
         if (p1Choose) {
-            SingletonMono<GlobalGUI>.I.loadUIView.StartoadView(() => {
+            SingletonMono<GlobalGUI>.I.loadUIView.StartLoadView(() => {
                 ViewManager.SwitchView(ViewIndex.SelectModeView);
             });
         } else {
