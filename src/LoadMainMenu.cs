@@ -13,7 +13,7 @@ public class LoadMainMenu : MonoBehaviour
 
     public Image LoadingImage;
 
-    public void ShowBackground(int _insceneIndex)
+    public void ShowBackground(int _sceneIndex)
     {
         gameObject.SetActive(true);
 
@@ -21,7 +21,7 @@ public class LoadMainMenu : MonoBehaviour
 
         canv.DOFade(1, 0.3f).OnComplete(() =>
         {
-            StartCoroutine(LoadScene(_insceneIndex));
+            StartCoroutine(LoadScene(_sceneIndex));
         });
     }
 
